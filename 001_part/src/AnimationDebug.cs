@@ -9,10 +9,10 @@ using UnityScript.Lang;
 /// horizontal speed.
 /// </summary>
 [Serializable]
-[RequireComponent(typeof(AnimationController))]
+[RequireComponent(typeof(AnimationSpeed))]
 public class AnimationDebug : MonoBehaviour
 {
-	private AnimationController animationController;
+	private AnimationSpeed animationController;
 
 	private CharacterController character;
 
@@ -23,7 +23,7 @@ public class AnimationDebug : MonoBehaviour
 	public virtual void Start()
 	{
 		character = (CharacterController)GetComponent(typeof(CharacterController));
-		animationController = (AnimationController)GetComponent(typeof(AnimationController));
+		animationController = (AnimationSpeed)GetComponent(typeof(AnimationSpeed));
 		// Outside the editor the component removes itself, so OnGUI never draws in a build.
 		if (!Application.isEditor)
 		{

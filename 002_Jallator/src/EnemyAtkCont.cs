@@ -48,10 +48,10 @@ public class EnemyAtkCont : MonoBehaviour {
         }
 
         //如果是近战
-        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.jinzhan)
+        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.xiaoguai)
         {
             // Only the state component matching the type is fetched, and Update reads only that
-            // one; types other than jinzhan and Boss do nothing in Update.
+            // one; types other than xiaoguai and Boss do nothing in Update.
             if (null == m_pState)
             {
                 m_pState = GetComponent<EnemyControl>();
@@ -71,7 +71,7 @@ public class EnemyAtkCont : MonoBehaviour {
 	void Update ()
     {
         //是否为近战
-        if(m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.jinzhan)
+        if(m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.xiaoguai)
         {
             //播放动画的变量如果为true
             if (m_isFinish)
@@ -193,9 +193,9 @@ public class EnemyAtkCont : MonoBehaviour {
         {
             float fDis = 0;
             //如果敌人种类是近战
-            if (pType == ENEMY_TYPE.jinzhan)
+            if (pType == ENEMY_TYPE.xiaoguai)
             {
-                // Reach is 2 for jinzhan and 3 for jinying or Boss; any other type keeps 0.
+                // Reach is 2 for xiaoguai and 3 for jinying or Boss; any other type keeps 0.
                 fDis = 2f;
             }
             //如果敌人种类是jinying或boss

@@ -31,7 +31,7 @@ public class EnemyLifeImage : MonoBehaviour {
         //npc的高度为上面两个值的积  
         npcHeight = ry * sy;
         // Only these three enemy types set a name; any other type leaves the label text null.
-        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.Default)
+        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.xiaoguai)
         {
             name = "Enemy";
         }
@@ -61,9 +61,9 @@ public class EnemyLifeImage : MonoBehaviour {
         // top, which the flips below account for.
         Vector2 pos1 = camera.WorldToScreenPoint(pos);
         //当兵是小怪时，显示
-        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.Default)
+        if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.xiaoguai)
         {
-            // The Default type's bar sits 15 pixels above the projected head point and the Boss
+            // The xiaoguai type's bar sits 15 pixels above the projected head point and the Boss
             // bar 20 pixels below it.
             pos1 = new Vector2(pos1.x, Screen.height - pos1.y - 15);
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyManager : MonoBehaviour
 {
-    public PlayerHealth playerHealth;       // Reference to the player's heatlh.
+    public PlayerAttribures playerHealth;   // Reference to the player's heatlh.
     public GameObject enemy;                // The enemy prefab to be spawned.
     public float spawnTime = 3f;            // How long between each spawn.
     public Transform[] spawnPoints;         // An array of the spawn points this enemy can spawn from.
@@ -21,7 +21,7 @@ public class EnemyManager : MonoBehaviour
     void Spawn()
     {
         // If the player has no health left...
-        if (playerHealth.currentHealth <= 0f)
+        if (playerHealth.CurrentLife <= 0f)
         {
             // ... exit the function.
             return;

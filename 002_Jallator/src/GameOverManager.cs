@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class GameOverManager : MonoBehaviour
 {
-    public PlayerHealth playerHealth;       // Reference to the player's health.
+    public PlayerAttribures playerHealth;   // Reference to the player's health.
 
     Animator anim;                          // Reference to the animator component.
 
@@ -21,7 +21,7 @@ public class GameOverManager : MonoBehaviour
     void Update()
     {
         // If the player has run out of health...
-        if (playerHealth.currentHealth <= 0)
+        if (playerHealth.CurrentLife <= 0)
         {
             // ... tell the animator the game is over.
             anim.SetTrigger("GameOver");

@@ -78,10 +78,10 @@ public class PlayerShooting : MonoBehaviour
         // Only colliders on the Shootable layer are hit; a miss draws the line out to full range.
         if(Physics.Raycast (shootRay, out shootHit, range, shootableMask))
         {
-            EnemyHealth enemyHealth = shootHit.collider.GetComponent <EnemyHealth> ();
+            EnemyAttribures enemyHealth = shootHit.collider.GetComponent <EnemyAttribures> ();
             if(enemyHealth != null)
             {
-				enemyHealth.TakeDamage (damagePerShot, shootHit.point);
+				enemyHealth.CurrentLife -= damagePerShot;
             }
             gunLine.SetPosition (1, shootHit.point);
         }
