@@ -47,6 +47,21 @@ public abstract class Play
         return g;
     }
 
+    // A plain enemy: a box with the enemy's stats.
+    protected static EnemyAttribures Target(string tag, float x, float y, float z, ENEMY_TYPE type = ENEMY_TYPE.xiaoguai)
+    {
+        GameObject g = Obj(tag, x, y, z, tag);
+        g.AddComponent<BoxCollider>();
+        EnemyAttribures stats = g.AddComponent<EnemyAttribures>();
+        stats.m_pEnemyType = type;
+        stats.m_pHarmpos = g.transform;
+        return stats;
+    }
+
+    // The newest floating number.
+    protected static TextMesh Number() =>
+        Engine.Scene.Last(g => g.name == "Harm(Clone)").transform.GetChild(0).GetComponent<TextMesh>();
+
     // Down for one frame, then up.
     protected static void Press(KeyCode key)
     {

@@ -28,6 +28,7 @@ public class ShowBuileExplain : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        ShowExplain();
     }
 
     void OnMouseEnter()
