@@ -78,7 +78,7 @@ public class BossGetStateControl : MonoBehaviour {
         if (m_isFinish)
         {
             //执行boss状态，传入：（boss状态，动画器，boss血量，AI）
-            GetStateControl(m_pBossState.BossState, m_pAnimator, m_pBossAttributes.CurrentLife / m_pBossAttributes.Life, m_pNavMesh);
+            GetStateControl(m_pBossState.BossState, m_pAnimator, (float)m_pBossAttributes.CurrentLife / m_pBossAttributes.Life, m_pNavMesh);
         }
         //如果动作未播放完成
         else
@@ -101,7 +101,7 @@ public class BossGetStateControl : MonoBehaviour {
         {
             // Hazards are summoned only while the life ratio is at most one half; above that the
             // summon timer does not advance.
-            if (m_pBossAttributes.CurrentLife / m_pBossAttributes.Life <= .5f)
+            if ((float)m_pBossAttributes.CurrentLife / m_pBossAttributes.Life <= .5f)
             {
                 // Every 6 seconds a marker is placed half a unit above the player, and the hazard
                 // follows 2 seconds later at the same spot: marker at 6 s, hazard at about 8 s,

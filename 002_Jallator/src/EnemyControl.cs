@@ -132,6 +132,7 @@ public class EnemyControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
+        SetGravityHight();
         //如果敌人血量为零
         if (m_pEnemyAttributes.CurrentLife <= 0)
         {

@@ -69,8 +69,8 @@ namespace UnityEngine
             return copy;
         }
 
-        // The engine's own fields are copied whole; a script's public fields are copied, and a
-        // reference into the copied hierarchy is pointed into the copy.
+        // The engine's own fields are copied whole (their collections too); a script's public fields
+        // are copied, and a reference into the copied hierarchy is pointed into the copy.
         static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
@@ -80,6 +80,7 @@ namespace UnityEngine
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && t.Assembly != typeof(Object).Assembly)) continue;
                     object value = f.GetValue(from);
                     if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
+                    if (value is ICollection && !f.IsPublic) value = Activator.CreateInstance(value.GetType(), value);
                     f.SetValue(to, value);
                 }
             }
