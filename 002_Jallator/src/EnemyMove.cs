@@ -59,6 +59,7 @@ public class EnemyMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
+        SetGravityHight();
         // The ref argument writes this frame's player distance into m_fEneToPlayerDis.
         m_pEnemyState = SetEnemyState(m_pLastEnemyState, ref m_fEneToPlayerDis);
         GetStateControl(m_pEnemyState);
