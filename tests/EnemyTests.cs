@@ -25,6 +25,15 @@ public class EnemyTests : Play
         return given;
     }
 
+    // Two attacks, each 1 or 2, in that time, facing the player at the origin.
+    static void AttacksTwiceFacingThePlayer(GameObject enemy, float seconds)
+    {
+        List<int> attacks = Attacks(enemy.GetComponent<Animator>(), seconds);
+        Assert.Equal(2, attacks.Count);
+        Assert.All(attacks, a => Assert.InRange(a, 1, 2));
+        Near((Vector3.zero - enemy.transform.position).normalized, enemy.transform.forward, 0.02f);
+    }
+
     [Fact]
     public void StatsFollowTheTypeAtStart()
     {
@@ -73,10 +82,7 @@ public class EnemyTests : Play
         Engine.Run(1.5f);
         Assert.Equal(ENEMY_NEWSTATE.Atk, control.EnemyState);
         Assert.True(!minion.GetComponent<NavMeshAgent>().enabled && minion.GetComponent<NavMeshObstacle>().enabled && !animator.GetBool("Run"));
-        List<int> attacks = Attacks(animator, 4.1f);
-        Assert.Equal(2, attacks.Count);
-        Assert.All(attacks, a => Assert.InRange(a, 1, 2));
-        Near((Vector3.zero - minion.transform.position).normalized, minion.transform.forward, 0.02f);
+        AttacksTwiceFacingThePlayer(minion, 4.1f);
     }
 
     [Fact]
@@ -291,10 +297,7 @@ public class EnemyTests : Play
         Assert.True(chaser.transform.position.z < 7 && chaser.GetComponent<Animator>().GetBool("Run"));
         Assert.Equal(BOSS_STATE.Atk, boss.GetComponent<BossSetState>().BossState);
         Assert.False(animator.GetBool("Run"));
-        List<int> attacks = Attacks(animator, 6.1f);
-        Assert.Equal(2, attacks.Count);
-        Assert.All(attacks, a => Assert.InRange(a, 1, 2));
-        Near((Vector3.zero - boss.transform.position).normalized, boss.transform.forward, 0.02f);
+        AttacksTwiceFacingThePlayer(boss, 6.1f);
     }
 
     [Fact]

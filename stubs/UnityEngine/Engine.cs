@@ -139,7 +139,7 @@ namespace UnityEngine
             Debug.Flush();
         }
 
-        static bool Runs(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && scene.Contains(b.gameObject);
+        static bool Runs(Behaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
         internal static IEnumerable<T> Live<T>() where T : Behaviour =>
             scene.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>().ToList()).Where(Runs);

@@ -118,7 +118,6 @@ namespace UnityEngine
 
         public float progress { get; private set; }
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; private set; }
 
         internal void Tick()
         {
@@ -126,7 +125,6 @@ namespace UnityEngine
             if (progress >= 0.9f && allowSceneActivation)
             {
                 progress = 1f;
-                isDone = true;
                 Engine.loads.Remove(this);
                 Application.LoadLevel(scene);
             }
