@@ -79,7 +79,7 @@ public class EnemyTests : Play
         Engine.Step();
         Assert.Equal(ENEMY_NEWSTATE.Pause, control.EnemyState);
         Assert.True(minion.GetComponent<NavMeshAgent>().enabled && !minion.GetComponent<NavMeshObstacle>().enabled && animator.GetBool("Run"));
-        Engine.Run(1.5f);
+        Engine.Run(2f);
         Assert.Equal(ENEMY_NEWSTATE.Atk, control.EnemyState);
         Assert.True(!minion.GetComponent<NavMeshAgent>().enabled && minion.GetComponent<NavMeshObstacle>().enabled && !animator.GetBool("Run"));
         AttacksTwiceFacingThePlayer(minion, 4.1f);
@@ -97,12 +97,15 @@ public class EnemyTests : Play
         Assert.Equal(0f, minion.transform.position.y, 3);
         Assert.InRange(minion.transform.position.x, -7f, 7f);
         Assert.InRange(minion.transform.position.z, 5f, 19f);
-        minion.transform.position = new Vector3(0, 0, 30);
-        Engine.Step();
+        Transform player = Find("Player").transform;
+        player.position = minion.transform.position + new Vector3(0, 0, -5);
+        Engine.Run(0.1f);
+        player.position = new Vector3(0, 0, -40);
+        Engine.Run(6f);
         Assert.Equal(ENEMY_NEWSTATE.Goback, control.EnemyState);
         Engine.Run(6f);
         Assert.Equal(ENEMY_NEWSTATE.Xunluo, control.EnemyState);
-        Assert.True(Flat(new Vector3(0, 0, 12), minion.transform.position) < 7.1f);
+        Assert.True(Flat(new Vector3(0, 0, 12), minion.transform.position) < 5f);
     }
 
     [Fact]
@@ -293,7 +296,7 @@ public class EnemyTests : Play
         Load("Initials");
         GameObject chaser = Boss(10), boss = Spawn("BossSkeleton/SkeletonBoss", 2, 0, 0);
         Animator animator = boss.GetComponent<Animator>();
-        Engine.Run(1f);
+        Engine.Run(1.2f);
         Assert.True(chaser.transform.position.z < 7 && chaser.GetComponent<Animator>().GetBool("Run"));
         Assert.Equal(BOSS_STATE.Atk, boss.GetComponent<BossSetState>().BossState);
         Assert.False(animator.GetBool("Run"));

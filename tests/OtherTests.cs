@@ -138,10 +138,10 @@ public class OtherTests : Play
         GameObject enemy = Obj("enemy", 0, 0, 7);
         enemy.AddComponent<NavMeshAgent>();
         enemy.AddComponent<EnemyMovement>();
-        Engine.Run(1f);
+        Engine.Run(1.2f);
         Near(new Vector3(0, 0, 3.5f), enemy.transform.position, 0.1f);
         player.transform.position = new Vector3(3, 0, 3.5f);
-        Engine.Run(1f);
+        Engine.Run(2f);
         Near(player.transform.position, enemy.transform.position);
     }
 
@@ -237,7 +237,7 @@ public class OtherTests : Play
         navigation.m_pTarget = Obj("target", 1, 0, 9).transform;
         Engine.Step();
         Press(KeyCode.K);
-        Engine.Run(1f);
+        Engine.Run(1.25f);
         Assert.InRange(walker.transform.position.z, 3.5f, 4f);
         Engine.SetKey(KeyCode.R, true);
         Engine.Step();

@@ -24,7 +24,6 @@ public class Part001Tests : Play
     public void AnimationDebugRemovesItselfOutsideTheEditor()
     {
         Load("Character");
-        Engine.Step();
         Assert.Null(Hero.GetComponent<AnimationDebug>());
         Assert.DoesNotContain(Engine.Gui, i => i.kind == "Label");
     }
@@ -66,7 +65,7 @@ public class Part001Tests : Play
         Engine.Step();
         Near(new Vector3(0, 1.3f, 3).normalized * 0.6f, bolt.transform.position);
         Assert.InRange(bolt.LightSource.intensity, 0.1f, 1f);
-        Engine.Run(1f);
+        Assert.Contains("terminado", Output(() => Engine.Run(1f)));
         Assert.True(bolt == null);
         Assert.Same(caster, enemy.GetComponent<Receiver>().caster);
         Assert.Equal(7, enemy.GetComponent<Receiver>().damage);

@@ -68,6 +68,7 @@ namespace UnityEngine
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
             }
+            Triggers();
             foreach (MonoBehaviour b in Behaviours())
             {
                 if (b.started && Runs(b)) Call(b, "Update");
@@ -88,17 +89,16 @@ namespace UnityEngine
             }
             foreach (Behaviour c in Live<Behaviour>().Where(c => c is NavMeshAgent || c is Animator || c is Animation)) Tick(c);
             foreach (AsyncOperation load in loads.ToList()) load.Tick();
-            Triggers();
+            foreach (var d in destroys.ToList().Where(d => d.due <= Time.time))
+            {
+                destroys.Remove(d);
+                Kill(d.obj);
+            }
             GUI.items.Clear();
             GUI.color = Color.white;
             foreach (MonoBehaviour b in Behaviours())
             {
                 if (b.started && Runs(b)) Call(b, "OnGUI");
-            }
-            foreach (var d in destroys.ToList().Where(d => d.due <= Time.time))
-            {
-                destroys.Remove(d);
-                Kill(d.obj);
             }
             if (sceneToLoad != null)
             {
@@ -164,8 +164,15 @@ namespace UnityEngine
             {
                 Transform t = agent.transform;
                 Vector3 way = new Vector3(target.x - t.position.x, 0f, target.z - t.position.z);
-                if (way.sqrMagnitude > 0f) t.rotation = Quaternion.LookRotation(way);
-                t.position += way.magnitude <= agent.speed * dt ? way : way.normalized * (agent.speed * dt);
+                Vector3 wanted = way.normalized * Math.Min(agent.speed, Mathf.Sqrt(2f * agent.acceleration * way.magnitude));
+                agent.velocity = Vector3.MoveTowards(agent.velocity, wanted, agent.acceleration * dt);
+                if (agent.velocity.sqrMagnitude > 0f) t.rotation = Quaternion.LookRotation(agent.velocity);
+                if (way.magnitude > agent.velocity.magnitude * dt) t.position += agent.velocity * dt;
+                else
+                {
+                    t.position += way;
+                    agent.velocity = Vector3.zero;
+                }
             }
         }
 

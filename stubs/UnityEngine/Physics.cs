@@ -166,10 +166,14 @@ namespace UnityEngine
     }
 
     // Each frame an enabled agent with a destination walks straight to it on x/z and faces its way.
+    // Its velocity changes by at most acceleration a second, up to speed, braking to stop on the
+    // destination.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
+        public float acceleration = 8f;
         internal Vector3? destination;
+        internal Vector3 velocity;
 
         public bool SetDestination(Vector3 target)
         {
@@ -177,7 +181,11 @@ namespace UnityEngine
             return true;
         }
 
-        public void Stop() => destination = null;
+        public void Stop()
+        {
+            destination = null;
+            velocity = Vector3.zero;
+        }
     }
 
     public class NavMeshObstacle : Behaviour { }
