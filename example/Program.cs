@@ -54,8 +54,8 @@ public static class Game
             case "axis": Engine.SetAxis(string.Join(" ", w.Skip(1).SkipLast(1)), num(w.Length - 1)); break;
             case "wait": Engine.Run(num(1)); break;
             case "send": Find(w[1])?.SendMessage(w[2]); break;
-            case "anim": Find(w[1])?.GetComponent<Animator>().Play(w[2]); break;
-            case "button": Find(w[1])?.GetComponent<Button>().onClick.Invoke(); break;
+            case "anim": Part<Animator>(w[1])?.Play(w[2]); break;
+            case "button": Part<Button>(w[1])?.onClick.Invoke(); break;
             case "show": Show(); break;
             default: Debug.Log("unknown command: " + line); break;
         }
@@ -66,6 +66,14 @@ public static class Game
         GameObject g = GameObject.Find(name);
         if (g == null) Debug.Log("no active object named " + name);
         return g;
+    }
+
+    static T Part<T>(string name) where T : Component
+    {
+        GameObject g = Find(name);
+        T part = g != null ? g.GetComponent<T>() : null;
+        if (g != null && part == null) Debug.Log(name + " has no " + typeof(T).Name);
+        return part;
     }
 
     static void Show()
