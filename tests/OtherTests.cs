@@ -78,22 +78,22 @@ public class OtherTests : Play
     }
 
     [Fact]
-    public void HunterJumpsOnlyWhileRunning()
+    public void HunterJumpsOnEveryPressWhileRunningOnly()
     {
         Floor();
-        GameObject hunter = Walker("hunter", 0, 0, 0);
-        hunter.AddComponent<HunterMove>();
-        hunter.GetComponent<Animator>().Play("Sports");
-        Engine.Run(0.5f);
-        Press(KeyCode.Space);
-        Press(KeyCode.Space);
-        Assert.Equal(0f, hunter.transform.position.y, 3);
-        Engine.SetAxis("Vertical", 1);
-        Engine.Run(0.2f);
-        Press(KeyCode.Space);
-        Press(KeyCode.Space);
-        Engine.Run(0.1f);
-        Assert.True(hunter.transform.position.y > 0.3f);
+        // Standing, then running with the press on one frame and on the frame after it.
+        foreach ((float vertical, float seconds, bool jumps) in new[] { (0f, 0.5f, false), (1f, 0.5f, true), (1f, 0.5f + 1 / 60f, true) })
+        {
+            GameObject hunter = Walker("hunter", 0, 0, 0);
+            hunter.AddComponent<HunterMove>();
+            hunter.GetComponent<Animator>().Play("Sports");
+            Engine.SetAxis("Vertical", vertical);
+            Engine.Run(seconds);
+            Press(KeyCode.Space);
+            Engine.Run(0.1f);
+            Assert.Equal(jumps, hunter.transform.position.y > 0.3f);
+            UnityEngine.Object.Destroy(hunter);
+        }
     }
 
     [Fact]

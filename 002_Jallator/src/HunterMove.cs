@@ -62,11 +62,11 @@ public class HunterMove : MonoBehaviour {
             F_CurrenState = FANI_STATE.idle;
             Hunter_Speed();
         }
-        // Jump_Opera reads the run state Hunter_Speed set, and gravity runs last to set the
-        // vertical speed the next move uses.
+        // Jump_Opera reads the run state Hunter_Speed set, and runs after the ground check so
+        // that its take-off speed is the one the next move uses.
         AttackOne();
-        Jump_Opera();
         Grivaty_Move();//重力
+        Jump_Opera();
 	}
 
     //玩家的移动
