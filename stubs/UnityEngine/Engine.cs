@@ -164,10 +164,11 @@ namespace UnityEngine
             {
                 Transform t = agent.transform;
                 Vector3 way = new Vector3(target.x - t.position.x, 0f, target.z - t.position.z);
-                Vector3 wanted = way.normalized * Math.Min(agent.speed, Mathf.Sqrt(2f * agent.acceleration * way.magnitude));
+                float left = way.magnitude;
+                Vector3 wanted = way.normalized * Math.Min(agent.speed, Mathf.Sqrt(2f * agent.acceleration * left));
                 agent.velocity = Vector3.MoveTowards(agent.velocity, wanted, agent.acceleration * dt);
                 if (agent.velocity.sqrMagnitude > 0f) t.rotation = Quaternion.LookRotation(agent.velocity);
-                if (way.magnitude > agent.velocity.magnitude * dt) t.position += agent.velocity * dt;
+                if (left > agent.velocity.magnitude * dt) t.position += agent.velocity * dt;
                 else
                 {
                     t.position += way;

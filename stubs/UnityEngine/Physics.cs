@@ -165,9 +165,9 @@ namespace UnityEngine
         public static int GetMask(params string[] layerNames) => layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n));
     }
 
-    // Each frame an enabled agent with a destination walks straight to it on x/z and faces its way.
-    // Its velocity changes by at most acceleration a second, up to speed, braking to stop on the
-    // destination.
+    // Each frame an enabled agent with a destination walks straight to it on x/z and faces where
+    // it moves. Its velocity changes by at most acceleration a second, up to speed, braking to stop
+    // on the destination.
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
