@@ -111,9 +111,9 @@ public class PlayerTests : Play
         Vector3 door = Find("Door").transform.position;
         Click(door);
         Assert.Null(Find("LoadingBar"));
-        Engine.Run(0.6f);
-        Aim(door);
-        Engine.Run(0.1f);
+        // The cursor leaves the door for the floor at once.
+        Aim(new Vector3(-3, 0, 0));
+        Engine.Run(0.7f);
         Assert.NotNull(Find("LoadingBar"));
         Assert.Equal("Cemetery", GlobelScene.SceneName);
         Assert.Equal("Initials", GlobelScene.LastSceneName);

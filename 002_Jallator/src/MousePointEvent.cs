@@ -89,8 +89,8 @@ public class MousePointEvent : MonoBehaviour
 
             if (hit.collider.tag == "door")
             {
-                // This distance is measured only while the cursor is on the door, so it can go
-                // stale once the cursor leaves it.
+                // Measured while the cursor is on the door; the walk below measures it again to
+                // the clicked point, wherever the cursor is.
                 m_fPlayerToPointDistance = Vector3.Distance(transform.position, hit.point);
                 if (Input.GetMouseButtonDown(0))
                 {
@@ -128,6 +128,7 @@ public class MousePointEvent : MonoBehaviour
         {
             m_pPlayerMove.isMove = true;
             m_pPlayerMove.TargetPos = m_vtTargetPos;
+            m_fPlayerToPointDistance = Vector3.Distance(transform.position, m_vtTargetPos);
             // Within 5 units of the clicked door point, the next frame starts the scene change.
             if(m_fPlayerToPointDistance <= 5)
             {
