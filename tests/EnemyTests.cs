@@ -223,6 +223,7 @@ public class EnemyTests : Play
         Assert.Equal(new[] { "Enemy", "骷髅将军", "骷髅首领" }, drawn.Where(i => i.kind == "Label").Select(i => i.text));
         Assert.Equal(new[] { 100f, 75f, 100f, 100f, 100f, 100f }, drawn.Where(i => i.kind == "Texture").Select(i => i.rect.width));
         Assert.Equal(Camera.main.WorldToScreenPoint(minion.transform.position + new Vector3(0, 2, 0)).x - 50, drawn[1].rect.x, 2);
+        Assert.Equal(Screen.height - Camera.main.WorldToScreenPoint(elite.transform.position + new Vector3(0, 2, 0)).y - 10, drawn[3].rect.y, 2);
         Assert.Equal(Color.yellow, drawn[2].color);
     }
 

@@ -63,9 +63,13 @@ public class EnemyLifeImage : MonoBehaviour {
         //当兵是小怪时，显示
         if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.xiaoguai)
         {
-            // The xiaoguai type's bar sits 15 pixels above the projected head point and the Boss
-            // bar 20 pixels below it.
+            // The xiaoguai type's bar sits 15 pixels above the projected head point, the jinying
+            // bar on it and the Boss bar 20 pixels below it.
             pos1 = new Vector2(pos1.x, Screen.height - pos1.y - 15);
+        }
+        else if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.jinying)
+        {
+            pos1 = new Vector2(pos1.x, Screen.height - pos1.y);
         }
         else if (m_pEnemyAttributes.m_pEnemyType == ENEMY_TYPE.Boss)
         {
