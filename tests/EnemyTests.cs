@@ -369,6 +369,7 @@ public class EnemyTests : Play
         Engine.Run(1.6f);
         Assert.Equal(0, Count("MediumFanwei(Clone)"));
         Assert.Equal(3 * 1.6f, Vector3.Distance(new Vector3(0, 0, 20), Find("feng(Clone)").transform.position), 1);
+        Near(Find("feng(Clone)").transform.forward, (Find("feng(Clone)").transform.position - new Vector3(0, 0, 20)).normalized);
     }
 
     [Fact]

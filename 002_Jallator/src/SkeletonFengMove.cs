@@ -12,6 +12,6 @@ public class SkeletonFengMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         //召唤物的移动
-        transform.Translate(transform.forward * 3f * Time.deltaTime);
+        transform.Translate(Vector3.forward * 3f * Time.deltaTime);
 	}
 }
