@@ -81,9 +81,9 @@ public class EnemyControl : MonoBehaviour {
     {
         get
         {
-            // True only when Below is the sole flag, so touching a wall while standing counts as
-            // not grounded.
-            return m_pCollisionFlags == CollisionFlags.Below ? true : false;
+            // True when Below is among the flags, so touching a wall on the ground still counts
+            // as grounded.
+            return (m_pCollisionFlags & CollisionFlags.Below) != 0 ? true : false;
         }
     }
 

@@ -32,10 +32,9 @@ public class EnemyMove : MonoBehaviour {
     private bool m_isFinishAni = true;  //动画是否播放完
 
     /// <summary>
-    /// True only when the last Move reported exactly Below; touching a wall while grounded also
-    /// makes it false.
+    /// True when the last Move reported Below, whether or not it also touched a wall.
     /// </summary>
-    public bool isGroud { get { return m_pCollisionFlags == CollisionFlags.Below ? true : false; } }
+    public bool isGroud { get { return (m_pCollisionFlags & CollisionFlags.Below) != 0 ? true : false; } }
     // Use this for initialization
     void Start () {
         // Patrol centre; the 5-unit patrol radius and 15-unit follow limit are measured from here.
@@ -60,6 +59,8 @@ public class EnemyMove : MonoBehaviour {
 	void Update () {
 
         SetGravityHight();
+        // Last frame's state is the last state that SetEnemyState reads.
+        m_pLastEnemyState = m_pEnemyState;
         // The ref argument writes this frame's player distance into m_fEneToPlayerDis.
         m_pEnemyState = SetEnemyState(m_pLastEnemyState, ref m_fEneToPlayerDis);
         GetStateControl(m_pEnemyState);

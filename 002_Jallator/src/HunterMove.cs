@@ -29,7 +29,7 @@ public class HunterMove : MonoBehaviour {
     {
         get
         {
-            return C_flags == CollisionFlags.Below ? true : false;       //判断是否为地面状态
+            return (C_flags & CollisionFlags.Below) != 0 ? true : false;       //判断是否为地面状态
         }
     }
 	// Use this for initialization

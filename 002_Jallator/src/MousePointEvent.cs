@@ -57,8 +57,8 @@ public class MousePointEvent : MonoBehaviour
             if (Input.GetMouseButtonUp(0))
             {
                 Vector3 pos = m_pPlayerMove.TargetPos;
-                GameObject lizi = Instantiate(m_pPointTargetlizi, new Vector3(pos.x, pos.y + 0.1f, pos.z), Quaternion.identity) as GameObject;
-                lizi.tag = "Pointlizi";
+                m_pPointlizi = Instantiate(m_pPointTargetlizi, new Vector3(pos.x, pos.y + 0.1f, pos.z), Quaternion.identity) as GameObject;
+                m_pPointlizi.tag = "Pointlizi";
             }
         }
     }
@@ -67,11 +67,13 @@ public class MousePointEvent : MonoBehaviour
     {
         GameObject[] lizis = GameObject.FindGameObjectsWithTag("Pointlizi");
 
-        // Every tagged marker except the last in the returned array is destroyed, so at most one
-        // remains.
-        for (int i = 0; i < lizis.Length - 1; i++)
+        // Every tagged marker but the newest is destroyed, so at most one remains.
+        for (int i = 0; i < lizis.Length; i++)
         {
-            Destroy(lizis[i]);
+            if (lizis[i] != m_pPointlizi)
+            {
+                Destroy(lizis[i]);
+            }
         }
     }
 

@@ -25,7 +25,7 @@ public class PlayerMove : MonoBehaviour
     private bool m_isFInish = true;
 
     public bool isMove { get { return m_isMove; } set { m_isMove = value; } }
-    public bool isGroud { get { return m_pCollisionFlags == CollisionFlags.Below ? true : false; } }
+    public bool isGroud { get { return (m_pCollisionFlags & CollisionFlags.Below) != 0 ? true : false; } }
     public float PlayerToPointDis { get { return m_fPlayerToPointDistance; } }
     public Vector3 TargetPos { get { return m_vtTargetPos; } set { m_vtTargetPos = value; } }
 

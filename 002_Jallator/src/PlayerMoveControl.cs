@@ -18,7 +18,7 @@ public class PlayerMoveControl : MonoBehaviour {
     private float m_fGravity = 9.8f;
 
 
-    public bool isGroud { get { return m_pflags == CollisionFlags.Below ? true : false; } }
+    public bool isGroud { get { return (m_pflags & CollisionFlags.Below) != 0 ? true : false; } }
    
 	// Use this for initialization
 	void Start () {

@@ -101,7 +101,7 @@ public class SkeleBuildHarm : MonoBehaviour {
                     //读取玩家属性
                     PlayerAttribures pTarget = GameObject.Find("Player").GetComponent<PlayerAttribures>();
                     //把玩家的生命进行修改
-                    pTarget.CurrentLife -= nHarm - pTarget.Defence;
+                    pTarget.CurrentLife -= Mathf.Max(0, nHarm - pTarget.Defence);
                 }
             }
         }

@@ -38,9 +38,8 @@ public class BaseBuileHarm : MonoBehaviour {
                               nHarmnum = nHarmnum*4;
                               break;
                          }
-                         // When Defence exceeds the damage, the subtraction raises the enemy's
-                         // life.
-                         pEnemyAttributes.CurrentLife -= (nHarmnum-pEnemyAttributes.Defence);
+                         // When Defence exceeds the damage, the enemy's life stays as it is.
+                         pEnemyAttributes.CurrentLife -= Mathf.Max(0, nHarmnum-pEnemyAttributes.Defence);
                     }
                }
           }
@@ -69,7 +68,7 @@ public class BaseBuileHarm : MonoBehaviour {
                               break;
 
                          }
-                         pEnemyAttributes.CurrentLife -= (nHarmnum-pEnemyAttributes.Defence);
+                         pEnemyAttributes.CurrentLife -= Mathf.Max(0, nHarmnum-pEnemyAttributes.Defence);
                     }
                }
           }

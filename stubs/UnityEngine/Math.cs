@@ -178,6 +178,7 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
 
         public static float Abs(float f) => Math.Abs(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
