@@ -259,6 +259,8 @@ public class activaryseguirraton : MonoBehaviour
         objetoDanoHabRotar.SetActive(false);
         animacionRotar.SetActive(false);
         habRotar.SetActive(false);
+        // Key 1 may have been released during the cast; holding it aims again.
+        magia1 = false;
         comprobar = true;
         StartCoroutine("ComprobarLanzamiento");
     }
