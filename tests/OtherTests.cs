@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Part 002's other controls and hooks, each on objects built as a scene would hold them.
+// The action game's other controls and hooks, each on objects built as a scene would hold them.
 public class OtherTests : Play
 {
     static GameObject Floor()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Part 002, the player's side, in the start's Menu, Loading and Initials scenes.
+// The player's side, in the start's Menu, Loading and Initials scenes.
 public class PlayerTests : Play
 {
     GameObject Player => Find("Player");

@@ -3,8 +3,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Part 001 in the start's Character scene: the orbit camera with its buttons, and the character.
-public class Part001Tests : Play
+// The viewer in the start's Character scene: the orbit camera with its buttons, and the character.
+public class CharacterTests : Play
 {
     GameObject Hero => Find("Character");
     Transform Hand => Find("Hand").transform;
