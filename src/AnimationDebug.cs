@@ -36,27 +36,24 @@ public class AnimationDebug : MonoBehaviour
 		GUI.skin.font = null;
 		// Starting at 0 means a state needs weight above 0 to be picked. If every weight is 0,
 		// nothing is drawn.
-		float num = 0f;
+		float topWeight = 0f;
 		AnimationState animationState = null;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animationController.animationTarget);
 		while (enumerator.MoveNext())
 		{
-			object current = enumerator.Current;
-			AnimationState animationState2 = (current as AnimationState) ?? ((AnimationState)Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(AnimationState)));
-			if (num < animationState2.weight)
+			AnimationState state = (AnimationState)enumerator.Current;
+			if (topWeight < state.weight)
 			{
-				num = animationState2.weight;
-				UnityRuntimeServices.Update(enumerator, animationState2);
-				animationState = animationState2;
-				UnityRuntimeServices.Update(enumerator, animationState2);
+				topWeight = state.weight;
+				animationState = state;
 			}
 		}
 		Vector3 velocity = character.velocity;
-		Vector3 result = velocity;
+		Vector3 groundVelocity = velocity;
 		// Vertical velocity is dropped so Speed reflects ground movement only. Vel still prints
 		// the full vector.
-		result.y = 0f;
-		float magnitude = result.magnitude;
+		groundVelocity.y = 0f;
+		float magnitude = groundVelocity.magnitude;
 		if ((bool)animationState)
 		{
 			GUI.Label(new Rect(10f, 70f, 400f, 60f), string.Format("Vel: {5}  Speed: {0:0.000}\nAnimation: {1}\n  * weight {2:0.00}  speed {3:0.00} time {4:0.00}", magnitude, animationState.name, animationState.weight, animationState.speed, animationState.normalizedTime, velocity));

@@ -10,7 +10,5 @@ namespace UnityScript.Lang
     public static class UnityRuntimeServices
     {
         public static IEnumerator GetEnumerator(object obj) => ((IEnumerable)obj).GetEnumerator();
-
-        public static void Update(IEnumerator e, object newValue) { }
     }
 }
