@@ -11,7 +11,7 @@ public class AnimationSpeed : MonoBehaviour
 
     public AnimationSpeed()
     {
-        speed = (float)1;
+        speed = 1f;
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class CamControl : MonoBehaviour
 	public CamControl()
 	{
 		radius = 3f;
-		angle = (float)80;
+		angle = 80f;
 		maxHeight = 3f;
 		minHeight = 0.5f;
 	}
@@ -49,57 +49,57 @@ public class CamControl : MonoBehaviour
 		heightRate = (maxHeight + minHeight) * 0.5f;
 		crvHeight = new AnimationCurve(new Keyframe[3]
 		{
-			new Keyframe(minHeight, (float)1),
-			new Keyframe(maxHeight - heightRate, (float)1),
-			new Keyframe(maxHeight, (float)0)
+			new Keyframe(minHeight, 1f),
+			new Keyframe(maxHeight - heightRate, 1f),
+			new Keyframe(maxHeight, 0f)
 		});
 		crvLower = new AnimationCurve(new Keyframe[3]
 		{
-			new Keyframe(minHeight, (float)0),
-			new Keyframe(minHeight + heightRate, (float)1),
-			new Keyframe(maxHeight, (float)1)
+			new Keyframe(minHeight, 0f),
+			new Keyframe(minHeight + heightRate, 1f),
+			new Keyframe(maxHeight, 1f)
 		});
 	}
 
 	public virtual void Update()
 	{
-		float d = crvHeight.Evaluate(transform.position.y);
-		float d2 = crvLower.Evaluate(transform.position.y);
+		float heightFactor = crvHeight.Evaluate(transform.position.y);
+		float lowerFactor = crvLower.Evaluate(transform.position.y);
 		if (Input.GetMouseButton(0) && buttonInterface.CanIClick())
 		{
 			disableOtherClicks = true;
-			// Dragging down raises the camera, scaled by d so it slows to zero near maxHeight.
-			// Dragging up lowers it, scaled by d2 so it slows near minHeight.
+			// Dragging down raises the camera, scaled by heightFactor so it slows to zero near
+			// maxHeight. Dragging up lowers it, scaled by lowerFactor so it slows near minHeight.
 			if (!(Input.GetAxis("Mouse Y") < 0f))
 			{
-				posMove.y -= Input.GetAxis("Mouse Y") * d2;
+				posMove.y -= Input.GetAxis("Mouse Y") * lowerFactor;
 			}
 			else
 			{
-				posMove.y -= Input.GetAxis("Mouse Y") * d;
+				posMove.y -= Input.GetAxis("Mouse Y") * heightFactor;
 			}
-			angleSpeed -= Mathf.Abs(Mathf.Pow(Input.GetAxis("Mouse X"), (float)1)) * Mathf.Sign(Input.GetAxis("Mouse X")) * (float)50;
+			angleSpeed -= Mathf.Abs(Mathf.Pow(Input.GetAxis("Mouse X"), 1f)) * Mathf.Sign(Input.GetAxis("Mouse X")) * 50f;
 		}
 		if (Input.GetMouseButtonUp(0))
 		{
 			disableOtherClicks = false;
 		}
-		angleSpeed = Mathf.Lerp(angleSpeed, (float)0, Time.deltaTime * 5f);
+		angleSpeed = Mathf.Lerp(angleSpeed, 0f, Time.deltaTime * 5f);
 		angle += angleSpeed * Time.deltaTime;
-		// As d falls toward 0 near maxHeight, the orbit radius shrinks to half of radius.
-		float num = Mathf.Lerp(radius * 0.5f, radius, d);
-		Vector2 vector = default(Vector2);
+		// As heightFactor falls toward 0 near maxHeight, the orbit radius shrinks to half of radius.
+		float orbitRadius = Mathf.Lerp(radius * 0.5f, radius, heightFactor);
+		Vector2 orbit = default(Vector2);
 		// angle is kept in degrees and converted to radians here.
-		vector.x = Mathf.Cos(angle * ((float)((float)Math.PI / 180))) * num;
-		vector.y = Mathf.Sin(angle * ((float)((float)Math.PI / 180))) * num;
+		orbit.x = Mathf.Cos(angle * Mathf.Deg2Rad) * orbitRadius;
+		orbit.y = Mathf.Sin(angle * Mathf.Deg2Rad) * orbitRadius;
 		Vector3 position = transform.position;
-		position.x = vector.x;
-		position.z = vector.y;
+		position.x = orbit.x;
+		position.z = orbit.y;
 		transform.position = position;
 		posMove = Vector3.Lerp(posMove, Vector3.zero, Time.deltaTime * 5f);
 		if (posMove.y > 0f && transform.position.y > maxHeight - heightRate)
 		{
-			posMove.y = Mathf.Lerp(posMove.y, (float)0, 1f - d);
+			posMove.y = Mathf.Lerp(posMove.y, 0f, 1f - heightFactor);
 		}
 		transform.Translate(posMove * Time.deltaTime, Space.World);
 		position = transform.position;
