@@ -54,7 +54,7 @@ public class AnimationDebug : MonoBehaviour
 		// the full vector.
 		groundVelocity.y = 0f;
 		float magnitude = groundVelocity.magnitude;
-		if ((bool)animationState)
+		if (animationState)
 		{
 			GUI.Label(new Rect(10f, 70f, 400f, 60f), string.Format("Vel: {5}  Speed: {0:0.000}\nAnimation: {1}\n  * weight {2:0.00}  speed {3:0.00} time {4:0.00}", magnitude, animationState.name, animationState.weight, animationState.speed, animationState.normalizedTime, velocity));
 		}
